@@ -58,6 +58,9 @@ public class GameManager : MonoBehaviour
         // Every death goes through NewTarget, which is also where victory or defeat gets decided.
         EventManager.GEventDeadMonster += NewTarget; 
         EventManager.GEventChargeBattleData += ChargeDataBattle;
+        EventManager.GEventSetTeam += SetTeam;
+        EventManager.GEventSetRunes += SetRunes;
+        EventManager.GEventSetSynergyRunes += SetSynergyRunes;
     }
 
     void OnDisable()
@@ -65,6 +68,27 @@ public class GameManager : MonoBehaviour
         EventManager.GEventSwitchScene -= ChangeScene;
         EventManager.GEventDeadMonster -= NewTarget;
         EventManager.GEventChargeBattleData -= ChargeDataBattle;
+        EventManager.GEventSetTeam -= SetTeam;
+        EventManager.GEventSetRunes -= SetRunes;
+        EventManager.GEventSetSynergyRunes -= SetSynergyRunes;
+    }
+
+    /// <summary>
+    /// Guarda la seleccion del menu: el equipo, el set de runas y sus sinergias
+    /// </summary>
+    void SetTeam(List<ScriptableSummoners> _team)
+    {
+        PrefabTeamPlayer = _team;
+    }
+
+    void SetRunes(List<Rune> _runes)
+    {
+        runesPlayer = _runes;
+    }
+
+    void SetSynergyRunes(List<SynergyRunes> _synergyRunes)
+    {
+        runesSynergy = _synergyRunes;
     }
 
     /// <summary>
