@@ -32,6 +32,7 @@ public class SqueletorWarrior : AbstracCharacters
     protected override void DeadPlayer()
     {
         EventManager.TriggerDeadMonster(this);
+        StopAllCoroutines();
         animator.SetBool("BasicAttack", false);
         animator.SetTrigger("Dead");
         Object.Destroy(this.gameObject, 2.5f);

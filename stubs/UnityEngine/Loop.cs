@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, not the engine: the host's side of it. EngineLoop steps frames
-// (scene load, wake-ups, Start, Update, triggers, coroutines, destroys) at a fixed time step;
+// (scene load, wake-ups, Start, triggers, Update, coroutines, destroys) at a fixed time step;
 // SceneManager loads scenes that the host registers by name with the code that builds them.
 using System;
 using System.Collections;
@@ -60,6 +60,7 @@ namespace UnityEngine
                     Send(behaviour, "Start");
                 }
             }
+            Physics.SendTriggers();
             foreach (Behaviour behaviour in LiveBehaviours())
             {
                 if (behaviour.onEnabled && behaviour.started)
@@ -67,7 +68,6 @@ namespace UnityEngine
                     Send(behaviour, "Update");
                 }
             }
-            Physics.SendTriggers();
             foreach (Coroutine coroutine in coroutines.ToArray())
             {
                 if (!coroutine.stopped && frame >= coroutine.resumeFrame && time >= coroutine.resumeTime - 1e-6)

@@ -25,13 +25,14 @@ public abstract class World
     }
 
     /// <summary>
-    /// The menu's GameManager takes a team of the first players, the enemy team and a deck, then
-    /// the battle scene loads and its charge button is pressed.
+    /// The menu's GameManager takes a team of the first players, the enemies (all three unless
+    /// named) and a deck, then the battle scene loads and its charge button is pressed.
     /// </summary>
-    protected static BattleScene Battle(int _players, List<Rune> _deck)
+    protected static BattleScene Battle(int _players, List<Rune> _deck, params ScriptableSummoners[] _enemies)
     {
         Menu();
-        GameManager.gm.NewBattleData(Scenes.playerMonsters.GetRange(0, _players), new List<ScriptableSummoners>(Scenes.enemyMonsters), _deck, Scenes.synergyRunes.GetRange(0, 2));
+        List<ScriptableSummoners> enemies = new List<ScriptableSummoners>(_enemies.Length > 0 ? _enemies : Scenes.enemyMonsters.ToArray());
+        GameManager.gm.NewBattleData(Scenes.playerMonsters.GetRange(0, _players), enemies, _deck, Scenes.synergyRunes.GetRange(0, 2));
         EventManager.TriggerSwitchScene("Battle2");
         EngineLoop.Step();
         Program.Press(Scenes.battle.charge);
