@@ -173,7 +173,10 @@ public abstract class AbstracCharacters : MonoBehaviour
         // Listeners are told before the object is destroyed, so the other characters can clear
         // their references to it first.
         EventManager.TriggerDeadMonster(this);
-        EventManager.TriggerChangeElement(Element.None, element);
+        if (team1)
+        {
+            EventManager.TriggerChangeElement(Element.None, element);
+        }
         Destroy(gameObject);
     }
 
