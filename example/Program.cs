@@ -62,15 +62,13 @@ public static class Program
 
         List<AbstracCharacters> team = GameManager.gm.teamPlayer.ToList();
         EquipPair(battle, team[0], Element.Fire);
-        PowerContainer power = null;
-        while (power == null && !Over(battle))
+        PowerContainer power = battle.powers.powerContainer.FirstOrDefault(_power => _power.pj == team[0] && _power.containerPower.activeSelf);
+        if (power != null)
         {
-            power = battle.powers.powerContainer.FirstOrDefault(_power => _power.pj == team[0] && _power.containerPower.activeSelf);
-            EngineLoop.Step();
+            WaitForMana(battle, team[0].costMana);
+            Press(power.btn);
+            Show("Poder de " + team[0].name + "; mana " + battle.cardManager.manaNum.text);
         }
-        WaitForMana(battle, team[0].costMana);
-        Press(power.btn);
-        Show("Poder de " + team[0].name + "; mana " + battle.cardManager.manaNum.text);
 
         EquipPair(battle, team[1], Element.Fire);
         Synergy lit = battle.synergies.FirstOrDefault(_synergy => _synergy.RuneRingEffect.activeSelf);
@@ -130,7 +128,7 @@ public static class Program
 
     public static void WaitForMana(BattleScene _battle, int _mana)
     {
-        while (_battle.cardManager.manaNumber < _mana)
+        while (_battle.cardManager.manaNumber < _mana && !Over(_battle))
         {
             EngineLoop.Step();
         }
