@@ -176,7 +176,7 @@ public class BattleTests : World
         Equip(battle, Players[0], Element.Fire);
         Equip(battle, Players[0], Element.Fire);
         Assert.False(lava.RuneRingEffect.activeSelf);
-        Assert.True(vapor.RuneRingEffect.activeSelf == false);
+        Assert.False(vapor.RuneRingEffect.activeSelf);
         Equip(battle, Players[1], Element.Fire);
         Equip(battle, Players[1], Element.Fire);
         Assert.True(lava.RuneRingEffect.activeSelf);
