@@ -105,14 +105,7 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
-            foreach (GameObject gameObject in objects.ToArray())
-            {
-                if (gameObject.transform.parent == null)
-                {
-                    DestroyNow(gameObject);
-                }
-            }
-            objects.Clear();
+            DestroyScene(true);
             coroutines.Clear();
             timedDestroys.Clear();
             destroys.Clear();
@@ -292,11 +285,14 @@ namespace UnityEngine
             objects.Remove(_gameObject);
         }
 
-        internal static void DestroyScene()
+        /// <summary>
+        /// Destroys every root object now, those kept by DontDestroyOnLoad only when asked.
+        /// </summary>
+        internal static void DestroyScene(bool _keptToo)
         {
             foreach (GameObject gameObject in objects.ToArray())
             {
-                if (gameObject.transform.parent == null && !gameObject.kept)
+                if (gameObject.transform.parent == null && (_keptToo || !gameObject.kept))
                 {
                     DestroyNow(gameObject);
                 }
@@ -423,7 +419,7 @@ namespace UnityEngine.SceneManagement
             {
                 Action build = scenes[pending];
                 pending = null;
-                EngineLoop.DestroyScene();
+                EngineLoop.DestroyScene(false);
                 EngineLoop.building = true;
                 try
                 {
