@@ -275,6 +275,10 @@ public class AbstracToggle : MonoBehaviour
                 }
 
                 // Both toggles end up off after a swap attempt, even if no branch matched.
+                if (runeActive != null)
+                {
+                    runeActive.toggleCard.isOn = false;
+                }
                 toggleCard.isOn = false;
                 EventManager.TriggerAudioCanvas(audioSwitch);
             }

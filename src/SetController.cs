@@ -146,6 +146,7 @@ public class SetController : MonoBehaviour
 
             
 
+            SetRunesPlayer();
             EventManager.TriggerAudioCanvas(cRunes.audioRight);
             // EquipError also shows the success message.
             cRunes.EquipError("Guardado Exitoso");

@@ -125,19 +125,28 @@ public class RuleTests : World
     }
 
     [Fact]
-    public void RuneAndSynergySlotsOnlyTakeTheirOwnKind()
+    public void SlotsTakeOnlyTheirOwnKindARefusedMoveDeselectsBothAndASavedSetReachesTheBattle()
     {
         MenuScene menu = Menu();
+        Program.Press(menu.alineacion);
+        Program.Click(menu.roster[0].toggleCard);
+        Program.Click(menu.team[0].toggleCard);
+        Program.Press(menu.saveTeam);
         Program.Click(menu.synergyToggle);
         Program.Press(menu.setRunas);
-        Program.Click(menu.sets[1].GetComponent<Toggle>());
+        SetController set = menu.sets[1];
+        Program.Click(set.GetComponent<Toggle>());
         AbstracToggle[] collection = menu.collection.containerCards.GetComponentsInChildren<AbstracToggle>();
+        AbstracToggle[] toggles = collection.Concat(menu.runeSlots).Concat(menu.synergySlots).ToArray();
         AbstracToggle lava = collection.First(_card => _card.synergyRune == Scenes.synergyRunes[0]);
         AbstracToggle fire = collection.First(_card => _card.rune == Scenes.runes[0]);
 
         Program.Click(lava.GetComponent<Toggle>());
         Program.Click(menu.runeSlots[0].GetComponent<Toggle>());
         Assert.Null(menu.runeSlots[0].synergyRune);
+        Assert.All(toggles, _toggle => Assert.False(_toggle.GetComponent<Toggle>().isOn));
+        Assert.All(toggles, _toggle => Assert.Null(_toggle.runeActive));
+        Program.Click(lava.GetComponent<Toggle>());
         Program.Click(menu.synergySlots[0].GetComponent<Toggle>());
         Assert.Same(Scenes.synergyRunes[0], menu.synergySlots[0].synergyRune);
         Assert.Null(lava.synergyRune);
@@ -145,9 +154,32 @@ public class RuleTests : World
         Program.Click(fire.GetComponent<Toggle>());
         Program.Click(menu.synergySlots[1].GetComponent<Toggle>());
         Assert.Null(menu.synergySlots[1].rune);
+        Assert.False(fire.GetComponent<Toggle>().isOn);
+        Program.Click(fire.GetComponent<Toggle>());
         Program.Click(menu.runeSlots[0].GetComponent<Toggle>());
         Assert.Same(Scenes.runes[0], menu.runeSlots[0].rune);
         Assert.Null(fire.rune);
+
+        for (int i = 1; i < 15; i++)
+        {
+            Program.Click(collection.First(_card => _card.rune != null).GetComponent<Toggle>());
+            Program.Click(menu.runeSlots[i].GetComponent<Toggle>());
+        }
+        Program.Click(collection.First(_card => _card.synergyRune != null).GetComponent<Toggle>());
+        Program.Click(menu.synergySlots[1].GetComponent<Toggle>());
+        Program.Press(menu.saveSets[1]);
+        Assert.Equal("Guardado Exitoso", menu.collection.txt_message.text);
+        Assert.Same(set.runePlayer, GameManager.gm.runesPlayer);
+        Assert.Same(set.SynergyRunesPlayer, GameManager.gm.runesSynergy);
+
+        Program.Press(menu.close[1]);
+        Program.Press(menu.batalla);
+        Program.Press(menu.play);
+        Program.Press(Scenes.battle.charge);
+        Assert.Equal(15, set.runePlayer.Count);
+        Assert.Same(set.runePlayer, Scenes.battle.cardManager.cm_runesPlayer);
+        Program.Press(Scenes.battle.start);
+        Assert.Contains(Scenes.battle.cardManager.cards[0].rune, set.runePlayer);
     }
 
     [Fact]
