@@ -79,11 +79,12 @@ public abstract class AbstracCharacters : MonoBehaviour
     /// <summary>
     /// Damage is atk minus def with a minimum of 1. For example, atk 3 against def 5 gives -2,
     /// which becomes 1. The shown value is cast to int, so 3.7 shows as 3 while the full 3.7 is
-    /// taken from hp. Nothing happens when damageRandom is true.
+    /// taken from hp. Nothing happens when damageRandom is true, or once hp is down to 0, so a
+    /// character dies only once.
     /// </summary>
     public void TakeDamage(float damage)
     {
-        if(!damageRandom)
+        if(!damageRandom && hp > 0)
         {
             var value = damage - def;
             if (value < 0.5f)
@@ -406,6 +407,7 @@ public abstract class AbstracCharacters : MonoBehaviour
         Debug.Log("abstrac");
         if (element != _element)
         {
+            var _oldElement = element;
             print("cambio de elemento");
             switch (_element)
             {
@@ -414,9 +416,8 @@ public abstract class AbstracCharacters : MonoBehaviour
                     SelectElement(_element);
                     if (team1)
                     {
-                        // Both arguments are the same here, because SelectElement has just set
-                        // element to _element.
-                        EventManager.TriggerChangeElement(_element, element);
+                        // The element was saved before SelectElement set it to _element.
+                        EventManager.TriggerChangeElement(_element, _oldElement);
                         EventManager.TriggerSwitchElement(this);
                     }
                     break;
@@ -424,7 +425,7 @@ public abstract class AbstracCharacters : MonoBehaviour
                     SelectElement(_element);
                     if (team1)
                     {
-                        EventManager.TriggerChangeElement(_element, element);
+                        EventManager.TriggerChangeElement(_element, _oldElement);
                         EventManager.TriggerSwitchElement(this);
                     }
                     break;
@@ -432,7 +433,7 @@ public abstract class AbstracCharacters : MonoBehaviour
                     SelectElement(_element);
                     if (team1)
                     {
-                        EventManager.TriggerChangeElement(_element, element);
+                        EventManager.TriggerChangeElement(_element, _oldElement);
                         EventManager.TriggerSwitchElement(this);
                     }
                     break;
@@ -440,7 +441,7 @@ public abstract class AbstracCharacters : MonoBehaviour
                     SelectElement(_element);
                     if (team1)
                     {
-                        EventManager.TriggerChangeElement(_element, element);
+                        EventManager.TriggerChangeElement(_element, _oldElement);
                         EventManager.TriggerSwitchElement(this);
                     }
                     break;
@@ -448,7 +449,7 @@ public abstract class AbstracCharacters : MonoBehaviour
                     SelectElement(_element);
                     if (team1)
                     {
-                        EventManager.TriggerChangeElement(_element, element);
+                        EventManager.TriggerChangeElement(_element, _oldElement);
                         EventManager.TriggerSwitchElement(this);
                     }
                     break;

@@ -225,7 +225,7 @@ public class AbstracToggle : MonoBehaviour
                        
                         DesactiveRuneActive();
                     }
-                    else if (runeActive.synergyRune == null && runeActive.rune != null && !isSynergy)
+                    else if (runeActive.synergyRune == null && runeActive.rune != null && !isSynergy && !runeActive.isRune)
                     {
                         synergyRuneWaiting = synergyRune;
                         ChargeDataRune(runeActive.rune);
@@ -246,7 +246,7 @@ public class AbstracToggle : MonoBehaviour
                 //Si contiene una Rune
                 else if(synergyRune == null && rune != null)
                 {
-                    if (runeActive.synergyRune != null && runeActive.rune == null && !isRune)
+                    if (runeActive.synergyRune != null && runeActive.rune == null && !isRune && !runeActive.isSynergy)
                     {
                         runeWaiting = rune;
                         ChargeDataRune(runeActive.synergyRune);

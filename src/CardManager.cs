@@ -115,7 +115,11 @@ public class CardManager : MonoBehaviour
     public Rune ChargueRunes()
     {
         // Equipped runes are skipped by advancing the index and drawing again until an unequipped
-        // one is found.
+        // one is found; with none left there is nothing to draw.
+        if (cm_runesPlayer.TrueForAll(_rune => _rune.isEquiped))
+        {
+            return null;
+        }
         if (index + 1 < cm_runesPlayer.Count)
         {
             if (cm_runesPlayer[index + 1].isEquiped == false)
@@ -139,10 +143,10 @@ public class CardManager : MonoBehaviour
     private void IndexAdd()
     {
         index++;
-        // Passing the end of the deck wraps to 0 and reshuffles it.
-        if (index > cm_runesPlayer.Count)
+        // Passing the last rune reshuffles the deck, and the next draw starts at position 0.
+        if (index >= cm_runesPlayer.Count)
         {
-            index = 0;
+            index = -1;
             Shuffle(cm_runesPlayer);
 
         }
@@ -152,7 +156,7 @@ public class CardManager : MonoBehaviour
     {
         for (int i = 0; i < 5; i++)
         {
-            if (cm_runesPlayer[i].isEquiped == true)
+            if (cards[i].rune.isEquiped == true)
             {
                 NextCards(i);
             }

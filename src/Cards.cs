@@ -55,10 +55,10 @@ public class Cards : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHan
             txtDef.text = rune.def.ToString();
             txtSpeed.text = rune.speed.ToString();
             txtMana.text = rune.manaCost.ToString();
+
+            // This toggles rather than sets, so each load flips the visibility flag once.
+            RuneIsCardVisible();
         }
-        
-        // This toggles rather than sets, so each load flips the visibility flag once.
-        RuneIsCardVisible();
     }
 
     public void OnBeginDrag(PointerEventData eventData)
@@ -89,7 +89,7 @@ public class Cards : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHan
         // Only colliders within 100 units of the camera count as targets.
         if (Physics.Raycast(ray, out hit, 100f))
         {
-            if (hit.collider.GetComponent<AbstracCharacters>() != null)
+            if (rune != null && hit.collider.GetComponent<AbstracCharacters>() != null)
             {
                 // Mana is checked before EquipCard, so a character is never handed a rune that
                 // cannot be paid for.

@@ -52,10 +52,11 @@ public class Detector : MonoBehaviour
             {
                 if(other.name == linksList[i].targetName)
                 {
-                    // Only the line object is destroyed here.
                     Destroy(linksList[i].link);
                 }
             }
+            // The enemy's entries go with their lines.
+            linksList.RemoveAll(_link => _link.targetName == other.name);
         }
     }
 }

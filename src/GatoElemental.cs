@@ -153,12 +153,16 @@ public class GatoElemental : AbstracCharacters
 
     /// <summary>
     /// Delays the material swap so it lands after the transform animation. For example, Fire waits
-    /// wsFire, which is 3 seconds by default.
+    /// wsFire, which is 3 seconds by default. A swap whose element was replaced during the wait is
+    /// skipped.
     /// </summary>
     IEnumerator WaitForAnimation(Element _element, float second)
     {
         yield return new WaitForSeconds(second);
-        SwitchElement(_element);
+        if (_element == element)
+        {
+            SwitchElement(_element);
+        }
     }
 
     /// <summary>

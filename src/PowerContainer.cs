@@ -47,6 +47,8 @@ public class PowerContainer : MonoBehaviour
 
         img_pj.sprite = pj.img_pj;
         txt_manaCost.text = pj.costMana.ToString();
+        // A container freed by a death is taken again, so its earlier listener goes first.
+        btn.onClick.RemoveListener(ActivatePower);
         btn.onClick.AddListener(ActivatePower);
     }
 

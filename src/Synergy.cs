@@ -299,12 +299,12 @@ public class Synergy : MonoBehaviour
 
 
     /// <summary>
-    /// runeRight becomes true even when the ring is switched off.
+    /// runeRight follows the ring, so a slot whose ring is off can't be activated.
     /// </summary>
     private void ActivateRuneRing(bool _active)
     {
         RuneRingEffect.SetActive(_active);
-        runeRight = true;
+        runeRight = _active;
     }
 
     /// <summary>

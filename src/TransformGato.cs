@@ -75,8 +75,8 @@ public class TransformGato : MonoBehaviour
     }
 
     /// <summary>
-    /// isChanging stays true from here until SwitchElement runs after the wait, so extra clicks
-    /// during the animation are ignored.
+    /// When the element changes, isChanging stays true from here until SwitchElement runs after the
+    /// wait, so extra clicks during the animation are ignored.
     /// </summary>
     void TriggerChangeElement()
     {
@@ -114,9 +114,9 @@ public class TransformGato : MonoBehaviour
 
 
             // If the chosen element equals the current one, ChangeElement does nothing and
-            // SwitchElement never runs, so isChanging stays true and later clicks are blocked.
+            // SwitchElement never runs, so isChanging is not set and the next click goes on.
+            isChanging = element != _element;
             ChangeElement(_element);
-            isChanging = true;
         }
     }
     #endregion

@@ -36,6 +36,11 @@ namespace UnityEngine.Events
             calls.Add(_call);
         }
 
+        public void RemoveListener(UnityAction _call)
+        {
+            calls.Remove(_call);
+        }
+
         public void Invoke()
         {
             foreach (Delegate call in calls.ToArray())

@@ -101,6 +101,13 @@ public class BattleTests : World
         EngineLoop.Run(3f);
         Assert.Same(cat.catFire, cat.catEffect.materials[1]);
         Assert.Same(cat.glassFire, cat.catGlass.materials[1]);
+
+        GatoElemental other = (GatoElemental)Players[1];
+        other.EquipCard(Scenes.runes[0]);
+        other.EquipCard(Scenes.runes[1]);
+        other.UnequipAllRunes();
+        EngineLoop.Run(3f);
+        Assert.Same(other.catNone, other.catEffect.materials[1]);
     }
 
     [Fact]
@@ -209,6 +216,13 @@ public class BattleTests : World
         Assert.Empty(Players[1].runes);
         Assert.Equal(Element.None, Players[1].element);
         Assert.False(battle.powers.powerContainer[1].containerPower.activeSelf);
+        for (int i = 0; i < 4; i++)
+        {
+            Players[i / 2].EquipCard(Scenes.runes[i]);
+        }
+        lava.ActivateSynergyPower();
+        Assert.Same(lava.audioError, sounds.Last());
+        Assert.Equal(health - 11f / 120f, Health(Enemies[2]), 4);
         EngineLoop.Run(3f);
         Assert.False(lava.inCooldown);
         Assert.Equal(1f, lava.imgCooldown.fillAmount, 2);
@@ -256,9 +270,10 @@ public class BattleTests : World
         Enemies[1].transform.position = new Vector3(3f, 1f, 6f);
         EngineLoop.Step();
         Assert.Equal(new[] { battle.detector.transform.position, Enemies[1].transform.position }, links[1].connector.lineRenderer.positions);
+        LinkTut third = links[2];
         Enemies[2].transform.position = new Vector3(10f, 10f, 5f);
         EngineLoop.Step();
-        Assert.False(links[2].link);
+        Assert.False(third.link);
         Assert.True(links[0].link);
         EngineLoop.Run(3f);
         Assert.False(links[0].link);

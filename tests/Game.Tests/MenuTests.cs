@@ -172,6 +172,12 @@ public class MenuTests : World
         Assert.True(Field<ParticleSystem>(cat, "groundEffect").isPlaying);
         Assert.Same(cat.catFire, cat.catEffect.materials[1]);
         Assert.Same(cat.glassFire, cat.catGlass.materials[1]);
+
+        // A cat whose next click picks the element it already has.
+        cat.count = 0;
+        cat.gameObject.SendMessage("OnMouseDown");
+        cat.gameObject.SendMessage("OnMouseDown");
+        Assert.Equal(Element.Water, cat.element);
     }
 
     [Fact]

@@ -81,6 +81,12 @@ public class RuleTests : World
         Assert.All(drawn, _rune => Assert.Contains(_rune, free));
         Assert.True(drawn.Distinct().Count() > 1);
         Assert.Equal(FireDeck().OrderBy(_rune => _rune.name), manager.cm_runesPlayer.OrderBy(_rune => _rune.name));
+
+        free.ForEach(_rune => _rune.isEquiped = true);
+        manager.NextCards(0);
+        Assert.Null(manager.cards[0].rune);
+        Program.Drag(manager.cards[0], Players[0]);
+        Assert.Empty(Players[0].runes);
     }
 
     [Fact]
@@ -150,6 +156,13 @@ public class RuleTests : World
         Program.Click(menu.synergySlots[0].GetComponent<Toggle>());
         Assert.Same(Scenes.synergyRunes[0], menu.synergySlots[0].synergyRune);
         Assert.Null(lava.synergyRune);
+        // A slot that takes both kinds can't hand its synergy to a rune-only card.
+        Program.Click(fire.GetComponent<Toggle>());
+        menu.synergySlots[0].isSynergy = false;
+        Program.Click(menu.synergySlots[0].GetComponent<Toggle>());
+        Assert.Same(Scenes.synergyRunes[0], menu.synergySlots[0].synergyRune);
+        Assert.Same(Scenes.runes[0], fire.rune);
+        menu.synergySlots[0].isSynergy = true;
 
         Program.Click(fire.GetComponent<Toggle>());
         Program.Click(menu.synergySlots[1].GetComponent<Toggle>());
