@@ -86,11 +86,10 @@ public class Synergy : MonoBehaviour
         // Only the first VisualEffect's asset is kept. A prefab without one leaves vfxAttack
         // unchanged. The scene must contain objects named AOEAttack and AOEAttackPlayer, or the
         // lookups below fail.
-        VisualEffect [] FirstArray = new VisualEffect[goVfxAttack.GetComponentsInChildren<VisualEffect>().Length];
-        FirstArray= goVfxAttack.GetComponentsInChildren<VisualEffect>();
-        if (FirstArray.Length != 0)
+        VisualEffect[] visualEffects = goVfxAttack.GetComponentsInChildren<VisualEffect>();
+        if (visualEffects.Length != 0)
         {
-            vfxAttack = FirstArray[0].visualEffectAsset;          
+            vfxAttack = visualEffects[0].visualEffectAsset;          
         }
         ChargeDataSinergyCanvas();
         CooldownFillAmount(1f);
@@ -120,10 +119,10 @@ public class Synergy : MonoBehaviour
         int highest = 0;
         for (int i = 0; i < elementCount.Length; i++)
         {
-            int dosis = elementCount[i];
-            if (dosis > highest)
+            int count = elementCount[i];
+            if (count > highest)
             {
-                highest = dosis;
+                highest = count;
                 if (highest > 1)
                 {
                     if (elementCount[(int)element] == elementCount[i])
@@ -412,13 +411,12 @@ public class Synergy : MonoBehaviour
         }
         else
         {
-            VisualEffect[] secondArray = new VisualEffect[goVfxAttack.GetComponentsInChildren<VisualEffect>().Length];          
             GameObject objamostrar = Instantiate(goVfxAttack, aoeAttack);
-            secondArray = objamostrar.GetComponentsInChildren<VisualEffect>();
+            VisualEffect[] visualEffects = objamostrar.GetComponentsInChildren<VisualEffect>();
             Destroy(objamostrar, 4.0f);
-            if (secondArray.Length !=0)
+            if (visualEffects.Length !=0)
             {
-                vfxRightAttack = secondArray[0];
+                vfxRightAttack = visualEffects[0];
                 StartCoroutine(TimerVFXAttack());
             }
         }      

@@ -70,9 +70,9 @@ public class SynergyManager : MonoBehaviour
         {
             if (_elements[i] !=0)
             {
-                int dosis = _elements[i];
+                int count = _elements[i];
 
-                for (int d = 0; d < dosis; d++)
+                for (int d = 0; d < count; d++)
                 {
                     charactersElements[i, d].UnequipAllRunes();
                 }
