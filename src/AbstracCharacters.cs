@@ -54,7 +54,7 @@ public abstract class AbstracCharacters : MonoBehaviour
     /// Attacks the target once every 1/speed seconds until the target is cleared; for example,
     /// speed 2 gives one hit every 0.5 s. A speed of zero makes the wait infinite.
     /// </summary>
-    public IEnumerator takeDamageprueba()
+    public IEnumerator AttackTarget()
     {
         IsAttacking(true);
         while (target !=null)
@@ -464,7 +464,7 @@ public abstract class AbstracCharacters : MonoBehaviour
     public void StartBattle()
     {
         startGame = true;
-        StartCoroutine(takeDamageprueba());
+        StartCoroutine(AttackTarget());
         if (!team1)
         {
             canvasMonster.ActivateManaBar();

@@ -5,7 +5,7 @@ public class RotateCat : MonoBehaviour
     public float speedRotate = 0.5f;
     private Touch touch;
     private Vector2 touchPosition;
-    private Quaternion rotatiOnY;
+    private Quaternion touchRotation;
 
     void Start()
     {
@@ -21,9 +21,9 @@ public class RotateCat : MonoBehaviour
             {
                 // deltaPosition is in pixels, so speedRotate is degrees per pixel. A 10 px drag at
                 // 0.5 turns 5°.
-                rotatiOnY = Quaternion.Euler(touch.deltaPosition.y * speedRotate, -touch.deltaPosition.x * speedRotate, 0f);
+                touchRotation = Quaternion.Euler(touch.deltaPosition.y * speedRotate, -touch.deltaPosition.x * speedRotate, 0f);
                 // Premultiplying applies the turn about world axes, not the model's own.
-                transform.rotation = rotatiOnY * transform.rotation;
+                transform.rotation = touchRotation * transform.rotation;
             }
         }
         
