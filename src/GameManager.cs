@@ -310,13 +310,7 @@ public class GameManager : MonoBehaviour
     /// <param name="_synergyRunesPlayer"></param>
     public void NewBattleData(List<ScriptableSummoners> _prefabTeamPlayer, List<ScriptableSummoners> _prefabTeamEnemy, List<Rune> _runesPlayer, List<SynergyRunes> _synergyRunesPlayer)
     {
-        // These new lists are replaced right away by the caller's lists, which GameManager then
-        // shares and does not copy.
-        PrefabTeamPlayer = new List<ScriptableSummoners>();
-        PrefabTeamEnemy = new List<ScriptableSummoners>();
-        runesPlayer = new List<Rune>();
-        runesSynergy = new List<SynergyRunes>();
-
+        // GameManager shares the caller's lists and does not copy them.
         PrefabTeamPlayer = _prefabTeamPlayer;
         PrefabTeamEnemy = _prefabTeamEnemy;
         runesPlayer = _runesPlayer;
@@ -325,10 +319,6 @@ public class GameManager : MonoBehaviour
 
     public void NewBattleData(List<ScriptableSummoners> _prefabTeamPlayer, List<ScriptableSummoners> _prefabTeamEnemy, List<Rune> _runesPlayer)
     {
-        PrefabTeamPlayer = new List<ScriptableSummoners>();
-        PrefabTeamEnemy = new List<ScriptableSummoners>();
-        runesPlayer = new List<Rune>();
-
         PrefabTeamPlayer = _prefabTeamPlayer;
         PrefabTeamEnemy = _prefabTeamEnemy;
         runesPlayer = _runesPlayer;

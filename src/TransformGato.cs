@@ -226,50 +226,40 @@ public class TransformGato : MonoBehaviour
         switch (_element)
         {
             case Element.None:
-                materialsEffect = null;
                 materialsEffect = new Material[] { catEyes, catNone, catNose };
 
-                materialsCatGlass = null;
                 materialsCatGlass = new Material[] { catEyes, glassNone, catNose };
 
                 catEffect.materials = materialsEffect;
                 catGlass.materials = materialsCatGlass;
                 break;
             case Element.Fire:
-                materialsEffect = null;
                 materialsEffect = new Material[] { catEyes, catFire, catNose };
 
-                materialsCatGlass = null;
                 materialsCatGlass = new Material[] { catEyes, glassFire, catNose };
 
                 catEffect.materials = materialsEffect;
                 catGlass.materials = materialsCatGlass;
                 break;
             case Element.Air:
-                materialsEffect = null;
                 materialsEffect = new Material[] { catEyes, catAir, catNose };
 
-                materialsCatGlass = null;
                 materialsCatGlass = new Material[] { catEyes, glassAir, catNose };
 
                 catEffect.materials = materialsEffect;
                 catGlass.materials = materialsCatGlass;
                 break;
             case Element.Water:
-                materialsEffect = null;
                 materialsEffect = new Material[] { catEyes, catWater, catNose };
 
-                materialsCatGlass = null;
                 materialsCatGlass = new Material[] { catEyes, glassWater, catNose };
 
                 catEffect.materials = materialsEffect;
                 catGlass.materials = materialsCatGlass;
                 break;
             case Element.Ground:
-                materialsEffect = null;
                 materialsEffect = new Material[] { catEyes, catGround, catNose };
 
-                materialsCatGlass = null;
                 materialsCatGlass = new Material[] { catEyes, glassGround, catNose };
 
                 catEffect.materials = materialsEffect;

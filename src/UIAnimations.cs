@@ -37,9 +37,6 @@ public class UIAnimations : MonoBehaviour
 
     IEnumerator FadeInOutDropDownMenu(Vector2 _startingPoint, Vector2 _finalPoint)
     {
-        var pointStar = _startingPoint;
-        var pointFinal = _finalPoint;
-
         var elapsed = 0.0f;
 
         // Waits delayAnimDropDown seconds before the move starts and before the move sound plays.
@@ -59,11 +56,11 @@ public class UIAnimations : MonoBehaviour
             elapsed += Time.deltaTime;
             // LerpUnclamped lets curve values outside 0..1 overshoot the end points; for example,
             // a curve value of 1.1 moves 10% past the final point.
-            Vector2 result = Vector2.LerpUnclamped(pointStar, pointFinal, curveValue);
+            Vector2 result = Vector2.LerpUnclamped(_startingPoint, _finalPoint, curveValue);
             target.anchoredPosition = result;
             yield return null;
         }
         // Snaps to the exact end point, because the last frame's percent can stop short of 1.
-        target.anchoredPosition = pointFinal;
+        target.anchoredPosition = _finalPoint;
     }
 }
